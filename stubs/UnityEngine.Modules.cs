@@ -264,18 +264,14 @@ namespace UnityEngine.SceneManagement
         public int buildIndex { get; internal set; }
     }
 
-    // Scenes are not written: loading one makes it the active scene and tells the host.
+    // Scenes are not written: loading one makes it the active scene, which the host reads.
     public static class SceneManager
     {
         internal static int active;
 
         public static int sceneCount => 1;
 
-        public static void LoadScene(int sceneBuildIndex)
-        {
-            active = sceneBuildIndex;
-            Debug.Log("Scene " + sceneBuildIndex + " loaded");
-        }
+        public static void LoadScene(int sceneBuildIndex) => active = sceneBuildIndex;
 
         public static Scene GetActiveScene() => new Scene { buildIndex = active };
     }
