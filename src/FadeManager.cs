@@ -27,12 +27,14 @@ public class FadeManager : MonoBehaviour
 
     public static void FadeIn()
     {
-        Get().StartCoroutine(Get().Fade(1, 0, -1));
+        FadeManager fade = Get();
+        fade.StartCoroutine(fade.Fade(1, 0, -1));
     }
 
     public static void FadeOut(int sceneNum)
     {
-        Get().StartCoroutine(Get().Fade(Get().image.color.a, 1, sceneNum));
+        FadeManager fade = Get();
+        fade.StartCoroutine(fade.Fade(fade.image.color.a, 1, sceneNum));
     }
 
     IEnumerator Fade(float from, float to, int sceneNum)

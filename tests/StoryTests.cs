@@ -279,10 +279,11 @@ public class StoryTests : GameTest
             Set(Add<AthleticManager>(), "itemsNum", items);
             Host.Step();
         }
-        Save(d => d.gotItem.AddRange(new[] { 1, 2, 3 }));
-        Course(18, 1, 2, 4);
-        Assert.Equal(18, Saved.mainStory);
+        Save(d => d.gotItem.AddRange(new[] { 1, 2, 3, 4 }));
+        Course(18, 1, 2, 5);
         Course(18, 1, 2, 3, 4);
+        Assert.Equal(18, Saved.mainStory);
+        Course(18, 1, 2, 3, 5);
         Assert.Equal(19, Saved.mainStory);
         Course(19, 1, 2, 3);
         Assert.Equal(19, Saved.mainStory);
