@@ -72,13 +72,20 @@ public class SceneryTests : GameTest
         Text text = Add<Text>();
         Signboard sign = Set(Add<Signboard>(), "message", "Look", "board", board, "boardText", text);
         Host.Step();
-        Assert.Equal((Vector3.zero, "Look"), (board.transform.localScale, text.text));
-        sign.SendMessage("OnTriggerStay", touch);
+        Assert.Equal("Look", text.text);
+        GrowsWhilePlayerInside(sign, "OnTriggerStay", board.transform);
+    }
+
+    // Hidden at zero scale; the player entering grows it to full size, leaving shrinks it away.
+    void GrowsWhilePlayerInside(Component trigger, string enter, Transform shown)
+    {
+        Assert.Equal(Vector3.zero, shown.localScale);
+        trigger.SendMessage(enter, touch);
         Host.Run(0.6f);
-        Assert.Equal(Vector3.one, board.transform.localScale);
-        sign.SendMessage("OnTriggerExit", touch);
+        Assert.Equal(Vector3.one, shown.localScale);
+        trigger.SendMessage("OnTriggerExit", touch);
         Host.Run(0.6f);
-        Assert.Equal(Vector3.zero, board.transform.localScale);
+        Assert.Equal(Vector3.zero, shown.localScale);
     }
 
     [Fact]
@@ -87,13 +94,8 @@ public class SceneryTests : GameTest
         Text hint = Add<Text>();
         ControlNav nav = Set(Add<ControlNav>(), "navUIObj", hint.gameObject, "text", "Jump");
         Host.Step();
-        Assert.Equal((Vector3.zero, "Jump"), (hint.transform.localScale, hint.text));
-        nav.SendMessage("OnTriggerEnter", touch);
-        Host.Run(0.6f);
-        Assert.Equal(Vector3.one, hint.transform.localScale);
-        nav.SendMessage("OnTriggerExit", touch);
-        Host.Run(0.6f);
-        Assert.Equal(Vector3.zero, hint.transform.localScale);
+        Assert.Equal("Jump", hint.text);
+        GrowsWhilePlayerInside(nav, "OnTriggerEnter", hint.transform);
         Object.Destroy(nav.gameObject);
         Host.Step();
         Assert.False(hint.gameObject.activeSelf);
