@@ -33,9 +33,8 @@ public class Cloud : MonoBehaviour
             transform.localScale = new Vector3(0, 0, 0);
         }
         smallStart = false;
-        // sceneCount is the number of loaded scenes and indexes destroyX, so it must stay below
-        // its seven entries; with one scene the limit is x 280.
-        sceneNum = SceneManager.sceneCount;
+        // The active scene's number picks its limit from destroyX.
+        sceneNum = SceneManager.GetActiveScene().buildIndex;
     }
 
     // Update is called once per frame

@@ -269,8 +269,6 @@ namespace UnityEngine.SceneManagement
     {
         internal static int active;
 
-        public static int sceneCount => 1;
-
         public static void LoadScene(int sceneBuildIndex) => active = sceneBuildIndex;
 
         public static Scene GetActiveScene() => new Scene { buildIndex = active };

@@ -1,5 +1,6 @@
 using Cinemachine;
 using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 // Jobs 23 to 44: scenery, UI, data and effects.
@@ -47,6 +48,8 @@ public class SceneryTests : GameTest
     [Fact]
     public void BackgroundClouds()
     {
+        SceneManager.LoadScene(3);
+        Host.Step();
         GameObject prefab = Host.Prefab("Cloud");
         Set(prefab.AddComponent<Cloud>(), "scaleChangeSpeed", 1f);
         Set(Add<CloudSystem>(), "clouds", new[] { prefab }, "minWaitTime", 1f, "maxWaitTime", 1f, "maxstartX", 10f, "maxstartY", 10f, "maxStartZ", 10f);
@@ -56,9 +59,9 @@ public class SceneryTests : GameTest
         Assert.All(spawned, o => Assert.InRange(o.transform.position.z, 0, 10));
 
         Cloud cloud = Set(Add<Cloud>(), "moveSpeed", 100f, "scaleChangeSpeed", 20f);
-        Host.Run(2.7f);
+        Host.Run(2.1f);
         Assert.InRange(cloud.transform.localScale.x, 10, 10.5f);
-        Assert.Equal(270, cloud.transform.position.x, 0);
+        Assert.Equal(210, cloud.transform.position.x, 0);
         Host.Run(0.3f);
         Assert.True(cloud.transform.localScale.x < 10);
         Host.Run(0.5f);
