@@ -13,11 +13,16 @@ public class FadeManager : MonoBehaviour
     Image image;
 
     //最初に使われた時に黒い全画面のImageを作る
+    //シーンとUIの上に描くCanvasに載せ、シーンを読み込んでも残す
     static FadeManager Get()
     {
         if (fadeManager == null)
         {
             GameObject obj = new GameObject("Fade");
+            Canvas canvas = obj.AddComponent<Canvas>();
+            canvas.renderMode = RenderMode.ScreenSpaceOverlay;
+            canvas.sortingOrder = 100;
+            DontDestroyOnLoad(obj);
             fadeManager = obj.AddComponent<FadeManager>();
             fadeManager.image = obj.AddComponent<Image>();
             fadeManager.image.color = Color.clear;

@@ -153,6 +153,15 @@ namespace UnityEngine
 
     public class Sprite : Object { }
 
+    public enum RenderMode { ScreenSpaceOverlay, WorldSpace }
+
+    // Nothing is drawn: a canvas keeps how and in what order Unity would draw its UI.
+    public class Canvas : Behaviour
+    {
+        public RenderMode renderMode = RenderMode.WorldSpace;
+        public int sortingOrder;
+    }
+
     // Hands on to System.Text.Json, public fields included.
     public static class JsonUtility
     {
@@ -264,12 +273,18 @@ namespace UnityEngine.SceneManagement
         public int buildIndex { get; internal set; }
     }
 
-    // Scenes are not written: loading one makes it the active scene, which the host reads.
+    // Scenes are not written: loading one makes it the active scene, which the host reads, and at the
+    // end of the frame the host unloads the old scene.
     public static class SceneManager
     {
         internal static int active;
+        internal static bool unloading;
 
-        public static void LoadScene(int sceneBuildIndex) => active = sceneBuildIndex;
+        public static void LoadScene(int sceneBuildIndex)
+        {
+            active = sceneBuildIndex;
+            unloading = true;
+        }
 
         public static Scene GetActiveScene() => new Scene { buildIndex = active };
     }

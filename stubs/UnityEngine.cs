@@ -61,6 +61,9 @@ namespace UnityEngine
         // Deferred to the end of the frame.
         public static void Destroy(GameObject obj) => Host.doomed.Add(obj);
 
+        // Kept when a scene loads: the object the target is or sits on.
+        public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).kept = true;
+
         // Copies the object with its components and children, field values copied; references into the
         // copied hierarchy point at the copies. Held as an asset until placed, so no message runs yet.
         static GameObject Clone(GameObject original, Transform parent)
@@ -114,7 +117,7 @@ namespace UnityEngine
     public sealed class GameObject : Object
     {
         internal readonly List<Component> components = new List<Component>();
-        internal bool asset, destroyed;
+        internal bool asset, destroyed, kept;
 
         public string tag = "Untagged";
         public bool activeSelf { get; internal set; } = true;

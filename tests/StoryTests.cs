@@ -30,15 +30,20 @@ public class StoryTests : GameTest
     [Fact]
     public void FadeAndChangeScene()
     {
+        GameObject old = new GameObject("Old");
         FadeManager.FadeOut(3);
+        Image overlay = Overlay;
         while (Scene != 3)
         {
             Assert.True(Time.time < 1);
             Host.Step();
         }
-        Assert.Equal(1, Overlay.color.a);
+        Assert.Equal(1, overlay.color.a);
+        Assert.True(old == null && overlay != null);
+        Canvas canvas = overlay.GetComponent<Canvas>();
+        Assert.True(canvas.renderMode == RenderMode.ScreenSpaceOverlay && canvas.sortingOrder > 0);
         Host.Run(0.6f);
-        Assert.Equal(0, Overlay.color.a);
+        Assert.Equal(0, overlay.color.a);
         FadeManager.FadeIn();
         Assert.Equal(1, Overlay.color.a);
         Host.Run(0.6f);
@@ -76,15 +81,15 @@ public class StoryTests : GameTest
         TitleStart start = Add<TitleStart>();
         AudioSource wind = start.gameObject.AddComponent<AudioSource>();
         Host.Step();
+        start.SendMessage("Wind");
+        Assert.True(wind.isPlaying);
         start.NextScene();
         Host.Run(0.6f);
         Assert.Equal(1, Scene);
         Save(d => d.sceneNum = 3);
-        start.NextScene();
+        Add<TitleStart>().NextScene();
         Host.Run(1.2f);
         Assert.Equal(3, Scene);
-        start.SendMessage("Wind");
-        Assert.True(wind.isPlaying);
     }
 
     [Fact]
@@ -106,6 +111,7 @@ public class StoryTests : GameTest
     public void StaffRoll()
     {
         SceneManager.LoadScene(8);
+        Host.Step();
         StuffRoll roll = Set(Add<StuffRoll>(), "speed", 4f, "stopTime", 1f);
         Host.Press("Jump");
         Host.Run(0.8f);
@@ -123,6 +129,7 @@ public class StoryTests : GameTest
     {
         Save(d => d.sceneNum = 6);
         SceneManager.LoadScene(9);
+        Host.Step();
         Add<ThanksScene>();
         Host.Step();
         Host.Press("Jump");
@@ -258,15 +265,15 @@ public class StoryTests : GameTest
         next.SendMessage("OnTriggerEnter", playerCollider);
         Assert.Equal(PlayState.Playing, directors[9].state);
         Assert.False(next.gameObject.activeSelf || tutorialPanel.activeSelf);
-        tutorial.GotoStaffRoll();
-        Host.Run(0.6f);
-        Assert.Equal(8, Scene);
 
         Save(d => d.mainStory = 28);
         Stage(directors);
         Host.Step();
         Assert.Equal(PlayState.Paused, directors[28].state);
         Assert.False(feather.activeSelf);
+        tutorial.GotoStaffRoll();
+        Host.Run(0.6f);
+        Assert.Equal(8, Scene);
     }
 
     [Fact]
@@ -415,17 +422,16 @@ public class StoryTests : GameTest
         Host.Step();
         Assert.True(player.cannotJump);
         Assert.Equal(0, player.GetComponent<Rigidbody>().velocity.y);
+        goal.SendMessage("OnCollisionEnter", fall);
+        Assert.Equal(1, Saved.solvedQuest[3]);
+        MazeManager cleared = Edge();
+        Host.Step();
+        cleared.SendMessage("OnCollisionEnter", fall);
+        Host.Run(0.6f);
+        Assert.Equal(0, Scene);
         edge.SendMessage("OnCollisionEnter", fall);
         Host.Run(0.6f);
         Assert.Equal(5, Scene);
-        goal.SendMessage("OnCollisionEnter", fall);
-        Assert.Equal(1, Saved.solvedQuest[3]);
-        SceneManager.LoadScene(2);
-        edge = Edge();
-        Host.Step();
-        edge.SendMessage("OnCollisionEnter", fall);
-        Host.Run(0.6f);
-        Assert.Equal(2, Scene);
     }
 
     [Fact]
