@@ -50,7 +50,7 @@ public class Cloud : MonoBehaviour
         }
 
         //縮んだら消える
-        if (transform.localScale.x <= 0)
+        if (smallStart && transform.localScale.x <= 0)
         {
             Destroy(this.gameObject);
         }

@@ -50,7 +50,7 @@ public class TalkableChara : MonoBehaviour
             //時間が配列の要素数を超えていたら最後の会話を出す
             if (time >= storyName.Length)
             {
-                talkEvent.StartCoroutine("StoryStart", storyName[storyName.Length - 1]);
+                if (storyName[storyName.Length - 1] != "") talkEvent.StartCoroutine("StoryStart", storyName[storyName.Length - 1]);
                 return;
             }
 

@@ -126,6 +126,8 @@ public class WhiteOwl : MonoBehaviour
             voiceAudio.PlayOneShot(clips[5]);
             animator.SetTrigger("Die");
             StopCoroutine("CircleShot");
+            StopCoroutine("WorldTour");
+            transform.DOKill();
             transform.DOLocalMoveY(0, 1f);
             isLookAtPlayer = false;
             transform.DORotate(Vector3.zero, 1f);

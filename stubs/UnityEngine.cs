@@ -547,7 +547,9 @@ namespace UnityEngine
     public static class Time
     {
         public static float time => Host.frame * Host.frameTime;
-        public static float deltaTime => Host.frameTime;
+        // Inside FixedUpdate it is the fixed step, as in Unity.
+        public static float deltaTime => Host.fixing ? fixedDeltaTime : Host.frameTime;
+        public static float fixedDeltaTime { get; set; } = Host.frameTime;
     }
 
     public static class Input

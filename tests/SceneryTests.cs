@@ -49,6 +49,7 @@ public class SceneryTests : GameTest
     public void BackgroundClouds()
     {
         SceneManager.LoadScene(3);
+        Time.fixedDeltaTime = 0.04f; // every other frame has no physics step
         Host.Step();
         GameObject prefab = Host.Prefab("Cloud");
         Set(prefab.AddComponent<Cloud>(), "scaleChangeSpeed", 1f);

@@ -182,6 +182,12 @@ public class StoryTests : GameTest
         Host.Press("Jump");
         chara.SendMessage("OnTriggerStay", playerCollider);
         Assert.False(talk.isPlaying);
+        TalkableChara past = Set(Add<TalkableChara>(), "storyName", new[] { "A", "" }, "talkEvent", talk);
+        Save(d => d.mainStory = 2); // past the end, whose entry is empty
+        Host.Step();
+        Host.Press("Jump");
+        past.SendMessage("OnTriggerStay", playerCollider);
+        Assert.False(talk.isPlaying);
 
         Save(d => d.mainStory = 1);
         Host.Step();
