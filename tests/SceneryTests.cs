@@ -3,7 +3,7 @@ using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-// Jobs 23 to 44: scenery, UI, data and effects.
+// Scenery, UI, data and effects.
 public class SceneryTests : GameTest
 {
     readonly Collider touch;

@@ -4,7 +4,7 @@ using UnityEngine.Playables;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
-// Jobs 1 to 22: saving, scenes, story, quests, mini games and the boss.
+// Saving, scenes, story, quests, mini games and the boss.
 public class StoryTests : GameTest
 {
     static Image Overlay => Host.objects.First(o => o.name == "Fade").GetComponent<Image>();
