@@ -29,7 +29,7 @@ public class MoveCloud : MonoBehaviour
             // path.
             Vector3[] pathVec3 = new Vector3[path.Length];
             for(int i = 0;i < path.Length;i++){
-                pathVec3[i] = new Vector3(path[i].transform.position.x,path[i].transform.position.y,path[i].transform.position.z);
+                pathVec3[i] = path[i].transform.position;
             }
             // Loops forever at constant speed; none and circle start no tween here.
             transform.DOPath(pathVec3,time,PathType.Linear,PathMode.Full3D,10).SetEase(Ease.Linear).SetLoops(-1);
